@@ -1,0 +1,12 @@
+namespace Plugin
+{
+	// Cast to GoogleMobileAds.Api.AdPosition, which lists them in this order
+	public enum BannerPosition {
+		Top,
+		Bottom,
+		TopLeft,
+		TopRight,
+		BottomLeft,
+		BottomRight
+	}
+}

@@ -499,7 +499,7 @@ namespace Plugin
                 m_eventInterstitial.CallbackResult(new EventResult(EventTypes.FetchFailed, this));
 			}
 
-			if(!disabledAutomaticFetchBanner) {
+			if(!disabledAutomaticFetchInterstitial) {
 				FetchInterstitial();
 			}
 		}

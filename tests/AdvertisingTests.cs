@@ -49,6 +49,14 @@ namespace Plugin.Tests
 			return new AdvertisingEvent() { CallbackResult = delegate (EventResult e) { events.Add(e.EventType); } };
 		}
 
+		// Its automatic fetch disabled, the interstitial is not loaded; a failed show gives it the listener
+		private static TestAdMobile NotLoadedInterstitial (List<EventTypes> events) {
+			TestAdMobile adMobile = Scene<TestAdMobile>(a => a.disabledAutomaticFetchInterstitial = true);
+			adMobile.ShowInterstitial(Listener(events));
+			events.Clear();
+			return adMobile;
+		}
+
 		private static void RunToEnd (IEnumerator coroutine) {
 			while (coroutine.MoveNext()) {
 			}
@@ -116,10 +124,8 @@ namespace Plugin.Tests
 
 		[Fact]
 		public void InterstitialFailedLoad_WithItsAutomaticFetchDisabled_FetchesNoMore () {
-			TestAdMobile adMobile = Scene<TestAdMobile>(a => a.disabledAutomaticFetchInterstitial = true);
 			List<EventTypes> events = new List<EventTypes>();
-			adMobile.ShowInterstitial(Listener(events));
-			events.Clear();
+			TestAdMobile adMobile = NotLoadedInterstitial(events);
 
 			adMobile.FailToLoadInterstitial();
 
@@ -129,10 +135,8 @@ namespace Plugin.Tests
 
 		[Fact]
 		public void InterstitialLeftApplication_ReportsFinished_ThenClosedWithoutSkipped () {
-			TestAdMobile adMobile = Scene<TestAdMobile>(a => a.disabledAutomaticFetchInterstitial = true);
 			List<EventTypes> events = new List<EventTypes>();
-			adMobile.ShowInterstitial(Listener(events));
-			events.Clear();
+			TestAdMobile adMobile = NotLoadedInterstitial(events);
 
 			adMobile.LeaveApplicationInterstitial();
 			adMobile.CloseInterstitial();

@@ -1,6 +1,6 @@
 // A plain stand-in for the Google Mobile Ads SDK for Unity, which can't be had here: no ad is
 // requested or drawn. A load always succeeds at once, on the caller's thread; a full-screen ad,
-// once shown, is closed by its user and is no longer loaded; a banner only keeps its own state.
+// once shown, is closed by its user and is no longer loaded; a banner's show and hide raise nothing.
 namespace GoogleMobileAds.Api
 {
 	using System;

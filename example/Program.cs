@@ -16,6 +16,7 @@ namespace Example
 			adMobile.actived = true;
 			adMobile.enabledInterstitial = true;
 			adMobile.enabledVideo = true;
+			adMobile.enabledBanner = true;
 			adMobile.AdMobileEnabledTestDevice = true;
 			adMobile.AdMobileTestDevices = new string[] { "test-device" };
 			AdvertisingAdColony adColony = gameObject.AddComponent<AdvertisingAdColony>();

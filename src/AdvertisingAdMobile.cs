@@ -54,13 +54,11 @@ namespace Plugin
 		private bool m_showBanner = false;
 		
 		// AdMobile Instances
-#if (ADMOBILE || ADMOBILE_EDITOR)		
 		private BannerView m_banner = null;
 		private InterstitialAd m_interstitial = null;
 		private RewardBasedVideoAd m_video = null;
         private AdRequest.Builder m_adMobileBuilder = null;
         private AdRequest.Builder m_adMobileBuilderVideo = null;	
-#endif
 
 		// Advertising Id 
 		private int id =  Advertising.ADMOBILE;
@@ -162,7 +160,9 @@ namespace Plugin
 				{
 					InitializateVideo();
 				}
-				automaticShowBanner();
+				if(enabledBanner) {
+					automaticShowBanner();
+				}
 			}
 		}
 
@@ -258,7 +258,7 @@ namespace Plugin
                 m_eventInterstitial = e;
             }
 
-            if(m_initializer && m_interstitial.IsLoaded()) {
+            if(m_initializer && m_interstitial != null && m_interstitial.IsLoaded()) {
                 m_interstitial.Show();
                 return true;
             }
@@ -280,7 +280,9 @@ namespace Plugin
             // Service User Request	
             if(!isAvailableInterstitial()) {
 				#if (ADMOBILE || ADMOBILE_EDITOR)
-                m_interstitial.LoadAd(m_adMobileBuilder.Build());				
+                if(m_interstitial != null) {
+                    m_interstitial.LoadAd(m_adMobileBuilder.Build());
+                }
 				#endif
             }
             else if(m_initializer)  {
@@ -292,7 +294,7 @@ namespace Plugin
 
         // isAvailableInterstitial
         public bool isAvailableInterstitial() {
-            return m_initializer && m_interstitial.IsLoaded();            
+            return m_initializer && m_interstitial != null && m_interstitial.IsLoaded();            
         }
 
 		#endregion
@@ -320,6 +322,7 @@ namespace Plugin
 				
 				// Overlap position size ?
 				m_showBanner = false;
+				m_availableBanner = false;
 				updateOverlap();
 				
 				// Configure Banner Vars
@@ -350,10 +353,14 @@ namespace Plugin
 
 				return true;
 			}
-			catch (System.Exception) {
+			catch (System.Exception ex) {
+				Debug.Log("AdvertisingAdMobile::ConfigurateBanner() > " + ex.Message);
 			}
 
 			// Faital Error :(
+			if (m_banner != null) {
+				m_banner.Destroy();
+			}
 			m_banner = null;
 			return false;
 		}
@@ -406,14 +413,14 @@ namespace Plugin
 				return true;
 			}
 
-			m_showBanner = false;
+			m_showBanner = m_showBanner && m_banner != null;
 			return false;
 		}
 
         // HideBanner
         public void HideBanner () {             
 
-			if(m_banner != null && m_showBanner && isAvailableBanner()) {
+			if(m_banner != null && m_showBanner) {
 				#if (ADMOBILE || ADMOBILE_EDITOR)
 				m_banner.Hide();
 				m_showBanner = false;
@@ -632,6 +639,12 @@ namespace Plugin
 			}
 
 			Debug.Log("AdvertisingAdMobile::Interstitial::RewardeVideo() > event received");
+
+			if (m_eventVideo != null && m_eventVideo.CallbackResult != null)
+			{
+				m_finished = true;
+				m_eventVideo.CallbackResult(new EventResult(EventTypes.Finished, this));
+			}
 		}
 
 		#endregion
@@ -684,7 +697,7 @@ namespace Plugin
 
 		// automaticShowBanner
 		private void automaticShowBanner() {		
-			if(!ConfigurateBanner(EventBanners)) {
+			if(!ConfigurateBanner(showBannerInStart ? EventBanners : null)) {
 				Debug.Log("Error Configurate Banner AdMobile");
 			}else{
 				Debug.Log("Configurado Banner AdMobile");
@@ -711,7 +724,7 @@ namespace Plugin
                 m_eventVideo = e;
             }
 
-            if (m_initializer && m_video.IsLoaded())
+            if (m_initializer && m_video != null && m_video.IsLoaded())
             {
                 m_video.Show();
                 return true;
@@ -742,7 +755,10 @@ namespace Plugin
                 Debug.Log("LoadAd AdMobileVideoId: " + AdMobileVideoId);
 		#if (ADMOBILE || ADMOBILE_EDITOR)
 
-                m_video.LoadAd(m_adMobileBuilderVideo.Build(),AdMobileVideoId);
+                if (m_video != null)
+                {
+                    m_video.LoadAd(m_adMobileBuilderVideo.Build(),AdMobileVideoId);
+                }
 #endif
 			}
             else if (m_initializer)
@@ -757,7 +773,7 @@ namespace Plugin
 
         public bool isAvailableVideo()
         {
-            return m_initializer && m_video.IsLoaded();
+            return m_initializer && m_video != null && m_video.IsLoaded();
         }
         #endregion
     }

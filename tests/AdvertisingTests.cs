@@ -26,6 +26,10 @@ namespace Plugin.Tests
 			public void CloseInterstitial () {
 				AdClosedInterstitial(null, EventArgs.Empty);
 			}
+
+			public void FailToLoadBanner () {
+				AdFailedToLoadBanner(null, new AdFailedToLoadEventArgs());
+			}
 		}
 
 		// A scene as the example builds it: both adapters on one GameObject, their inspector fields set, Start sent
@@ -35,6 +39,7 @@ namespace Plugin.Tests
 			adMobile.actived = true;
 			adMobile.enabledInterstitial = true;
 			adMobile.enabledVideo = true;
+			adMobile.enabledBanner = true;
 			adMobile.AdMobileEnabledTestDevice = true;
 			adMobile.AdMobileTestDevices = new string[] { "test-device" };
 			gameObject.AddComponent<AdvertisingAdColony>().actived = true;
@@ -69,6 +74,30 @@ namespace Plugin.Tests
 			Assert.True(adMobile.isAvailableInterstitial());
 			Assert.True(adMobile.isAvailableVideo());
 			Assert.True(Advertising.Instance.isShowBanner(Advertising.ADMOBILE));
+		}
+
+		[Fact]
+		public void Start_BannerFollowsEnabledBannerAndShowBannerInStart () {
+			Assert.False(Scene<AdvertisingAdMobile>(a => a.enabledBanner = false).isConfigurateBanner());
+
+			AdvertisingAdMobile notShown = Scene<AdvertisingAdMobile>(a => a.showBannerInStart = false);
+			Assert.True(notShown.isAvailableBanner());
+			Assert.False(notShown.isShowBanner());
+		}
+
+		[Fact]
+		public void DisabledInterstitialAndVideo_ShowAndFetchFail_WithoutThrowing () {
+			AdvertisingAdMobile adMobile = Scene<AdvertisingAdMobile>(a => { a.enabledInterstitial = false; a.enabledVideo = false; });
+			List<EventTypes> events = new List<EventTypes>();
+
+			Assert.False(adMobile.isAvailableInterstitial());
+			Assert.False(adMobile.ShowInterstitial(Listener(events)));
+			adMobile.FetchInterstitial();
+			Assert.True(adMobile.ShowInterstitialWait().MoveNext());
+			Assert.False(adMobile.ShowVideo(Listener(events)));
+			adMobile.FetchVideo(null);
+
+			Assert.Equal(new[] { EventTypes.Failed, EventTypes.Failed }, events);
 		}
 
 		[Fact]
@@ -157,6 +186,25 @@ namespace Plugin.Tests
 			Assert.True(adMobile.isShowBanner());
 			Assert.Equal(AdSize.Banner.Height, adMobile.getHeightBanner());
 
+			// Shown once more, it stays shown, and HideBanner hides it
+			Assert.False(adMobile.ShowBanner());
+			Assert.True(adMobile.isShowBanner());
+			adMobile.HideBanner();
+			Assert.False(adMobile.isShowBanner());
+
+			// Configurated again without its automatic fetch, the new banner is not loaded
+			adMobile.disabledAutomaticFetchBanner = true;
+			Assert.True(adMobile.ConfigurateBanner());
+			Assert.False(adMobile.isAvailableBanner());
+
+			// A shown banner whose refresh failed is still hidden by HideBanner
+			TestAdMobile refreshed = Scene<TestAdMobile>(a => a.showBannerInStart = false);
+			Assert.True(refreshed.ShowBanner());
+			refreshed.FailToLoadBanner();
+			refreshed.HideBanner();
+			refreshed.FetchBanner();
+			Assert.False(refreshed.isShowBanner());
+
 			// AdColony has no banner
 			Assert.False(Advertising.Instance.isShowBanner(Advertising.ADCOLONY));
 			Assert.False(Advertising.Instance.ShowBanner(Advertising.ADCOLONY));
@@ -172,6 +220,8 @@ namespace Plugin.Tests
 			events.Clear();
 			Assert.True(adMobile.ShowVideo(null));
 			Assert.Equal(EventTypes.Opened, events[0]);
+			Assert.Contains(EventTypes.Finished, events);
+			Assert.DoesNotContain(EventTypes.Skipped, events);
 			Assert.Equal(EventTypes.Closed, events[events.Count - 1]);
 
 			// Not actived, it loads nothing

@@ -258,7 +258,7 @@ namespace Plugin
                 m_eventInterstitial = e;
             }
 
-            if(m_initializer && m_interstitial != null && m_interstitial.IsLoaded()) {
+            if(isAvailableInterstitial()) {
                 m_interstitial.Show();
                 return true;
             }
@@ -724,7 +724,7 @@ namespace Plugin
                 m_eventVideo = e;
             }
 
-            if (m_initializer && m_video != null && m_video.IsLoaded())
+            if (isAvailableVideo())
             {
                 m_video.Show();
                 return true;

@@ -172,8 +172,8 @@ namespace Plugin
 			m_interstitial = new InterstitialAd(AdMobileInterstitialId);
 
 			m_interstitial.OnAdOpening += AdOpenedInterstitial;						
-            m_interstitial.OnAdFailedToLoad += AdFailedToLoadInterstitial; ;
-			m_interstitial.OnAdLoaded += AdLoadedInterstitial; ;
+            m_interstitial.OnAdFailedToLoad += AdFailedToLoadInterstitial;
+			m_interstitial.OnAdLoaded += AdLoadedInterstitial;
 			m_interstitial.OnAdClosed += AdClosedInterstitial;
 			m_interstitial.OnAdLeavingApplication += AdLeftApplicationInterstitial;
 			if(!disabledAutomaticFetchInterstitial) {
@@ -186,8 +186,8 @@ namespace Plugin
 #if (ADMOBILE || ADMOBILE_EDITOR)
 			m_video = RewardBasedVideoAd.Instance;
 			m_video.OnAdOpening += AdOpenedVideo;
-			m_video.OnAdFailedToLoad += AdFailedToLoadVideo; ;
-			m_video.OnAdLoaded += AdLoadedVideo; ;
+			m_video.OnAdFailedToLoad += AdFailedToLoadVideo;
+			m_video.OnAdLoaded += AdLoadedVideo;
 			m_video.OnAdClosed += AdClosedVideo;
 			m_video.OnAdStarted += AdStartVideo;
 			m_video.OnAdRewarded += RewardeVideo;
